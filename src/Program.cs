@@ -5,7 +5,6 @@ using Syrofen.Framework.Application;
 using Syrofen.Framework.Windows.Forms.Application;
 using Syrofen.Idaho.Application;
 using Syrofen.LicensingFacade;
-using Syrofen.Support.User;
 using WaterObjects.Net.EPSFireFlow.Application;
 using WaterObjects.Net.EPSFireFlow.Forms;
 

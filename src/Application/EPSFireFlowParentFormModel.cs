@@ -3,26 +3,17 @@ using System.Collections.Generic;
 using System.Text;
 using System.Windows.Forms;
 using Syrofen.Domain;
-using Syrofen.Domain.WaterGEMS;
-using Syrofen.Drawing.Support;
-using Syrofen.Drawing.UI;
-using Syrofen.ExceptionManagement;
 using Syrofen.Framework.Adapting;
 using Syrofen.Framework.Application;
-using Syrofen.Framework.Drawing;
 using Syrofen.Framework.Manager;
 using Syrofen.Framework.Support;
-using Syrofen.Framework.Windows.Forms.Controls;
 using Syrofen.Framework.Windows.Forms.Forms;
 using Syrofen.Framework.Windows.Forms.Library;
-using Syrofen.Framework.Windows.Forms.Svn;
 using Syrofen.Idaho.Application;
 using Syrofen.Lib.CalculationEngineHelpers;
 using Syrofen.LicensingFacade;
 using Syrofen.Support.Support;
-using Syrofen.Support.User;
 using Syrofen.Support.Units;
-using Syrofen.Drawing.Library;
 using Syrofen.Calculations.Pressure.Domain;
 using WaterObjects.Net.EPSFireFlow.EditorModel;
 using WaterObjects.Net.EPSFireFlow.Domain;
@@ -30,9 +21,7 @@ using Syrofen.Support.Library;
 using Syrofen.Support.NumericalMethods;
 using Syrofen.Support.NumericalMethods.Interpolation;
 using Syrofen.Calculations.Pressure.ResultsReader;
-using Syrofen.Framework.Windows.Forms.EditorModel;
 using Syrofen.Framework.Windows.Forms.Application;
-using Syrofen.Framework.Windows.Forms.Manager;
 
 namespace WaterObjects.Net.EPSFireFlow.Application
 {
@@ -251,11 +240,11 @@ namespace WaterObjects.Net.EPSFireFlow.Application
                 flows.Add(((FireFlowRangeElement)EPSFireFlowElement.UserDefinedFlows.Elements()[i]).Flow);
             }
 
-            // Used only in automatic mode. It is the spread of the user-defined flows and is
+            // Used only in user-defined mode. It is the spread of the user-defined flows and is
             // passed to the curve generator as its nominal flow with 10 intervals.
             double rangeArea = double.NaN;
 
-            if (EPSFireFlowElement.RangeType == (int)FireFlowRangeType.Automatic)
+            if (EPSFireFlowElement.RangeType == (int)FireFlowRangeType.UserDefined)
             {
                 double min = MathLibrary.Min(flows.ToArray());
                 double max = MathLibrary.Max(flows.ToArray());
@@ -312,12 +301,12 @@ namespace WaterObjects.Net.EPSFireFlow.Application
                                                 // Find the time at minimum pressure so we know what the 'base case demand' is
                                                 int timeAtMinimumPressureInSeconds = ((INodeRanges)resultsReader).GetTimeOfMinPressure(fireFlowNodeID.ToString());
                                                 // The demand is read at the time of minimum
-                                                // pressure. In DemandPlusFlow mode it becomes the
+                                                // pressure. In AddToBaseline mode it becomes the
                                                 // base demand added to each manual flow.
                                                 double demandAtMinPressure = ((INodeResults)resultsReader).GetDemand(fireFlowNodeID.ToString(), timeAtMinimumPressureInSeconds);
 
                                                 // HCF is responsible for creating and adding a result element
-                                                if (EPSFireFlowElement.RangeType == (int)FireFlowRangeType.Manual)
+                                                if (EPSFireFlowElement.RangeType == (int)FireFlowRangeType.Range)
                                                 {
                                                     // A formatter with 0 decimal digits is treated as 2
                                                     // when counting rows, so fractional increments are
@@ -438,7 +427,7 @@ namespace WaterObjects.Net.EPSFireFlow.Application
 
                 EPSFireFlowResultsElement result = (EPSFireFlowResultsElement)EPSFireFlowResultsElementManager.Add(scenarioID, fireFlowNodeID, timeAtMinPressureInSeconds, demandAtMinPressure, intervals);
                 NumericFormatter flowFormatter = CurrentNumericPresentationManager[NumericFormatterLibrary.GetNumericFormatterName(StandardNumericFormatters.Design)];
-                if (EPSFireFlowElement.RangeType == (int)FireFlowRangeType.Manual)
+                if (EPSFireFlowElement.RangeType == (int)FireFlowRangeType.Range)
                 {
                     double flow = EPSFireFlowElement.Minimum;
                     float minimum = Convert.ToSingle(flowFormatter.DisplayUnit.ConvertFrom(EPSFireFlowElement.Minimum, Unit.GPM));
@@ -454,10 +443,10 @@ namespace WaterObjects.Net.EPSFireFlow.Application
                     for (int i = 0; i < rows; i++)
                     {
                         double demandedFlow = flow;
-                        // In DemandPlusFlow mode the curve is read at flow plus base demand, but
+                        // In AddToBaseline mode the curve is read at flow plus base demand, but
                         // the row stores the bare flow. For example, a flow of 1000 with a base
                         // demand of 50 stores 1000 with the pressure found at 1050.
-                        if (EPSFireFlowElement.FireFlowDemandType == (int)FireFlowDemandType.DemandPlusFlow)
+                        if (EPSFireFlowElement.FireFlowDemandType == (int)FireFlowDemandType.AddToBaseline)
                         {
                             demandedFlow += demandAtMinPressure;
                         }
@@ -616,7 +605,7 @@ namespace WaterObjects.Net.EPSFireFlow.Application
             string flowUnitString = TextManager.Current["ValueWithUnits", flowFormatter.StringFromDoubleUnit(0.00, Unit.GPM), flowFormatter.DisplayUnit.Label];
 
             // Manual Range
-            if (EPSFireFlowElement.RangeType == (int)FireFlowRangeType.Manual)
+            if (EPSFireFlowElement.RangeType == (int)FireFlowRangeType.Range)
             {
                 string minString = TextManager.Current["ValueWithUnits", flowFormatter.StringFromDoubleUnit(EPSFireFlowElement.Minimum, Unit.GPM), flowFormatter.DisplayUnit.Label];
                 string incString = TextManager.Current["ValueWithUnits", flowFormatter.StringFromDoubleUnit(EPSFireFlowElement.Increment, Unit.GPM), flowFormatter.DisplayUnit.Label];
@@ -655,7 +644,7 @@ namespace WaterObjects.Net.EPSFireFlow.Application
             // Manual User Defined Flows
             else
             {
-                // Automatic mode needs at least one non-negative flow, because the range is
+                // User-defined mode needs at least one non-negative flow, because the range is
                 // derived from the minimum and maximum of these flows.
                 if (EPSFireFlowElement.UserDefinedFlows.Count == 0)
                 {

@@ -1,13 +1,8 @@
-using Syrofen.ExceptionManagement;
 using Syrofen.Framework.Adapting;
 using Syrofen.Framework.Application;
 using Syrofen.Framework.Manager;
 using Syrofen.Framework.Support;
-using Syrofen.Framework.Windows.Forms.EditorModel;
-using Syrofen.Lib.HelpTopics;
-using Syrofen.Support.Extensions;
 using Syrofen.Support.Support;
-using Syrofen.Support.User;
 using WaterObjects.Net.EPSFireFlow.EditorModel;
 using WaterObjects.Net.EPSFireFlow.Domain;
 using Syrofen.Framework.Windows.Forms.Application;

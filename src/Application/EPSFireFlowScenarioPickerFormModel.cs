@@ -1,5 +1,4 @@
 using Syrofen.Framework.Application;
-using Syrofen.Support.Extensions;
 using Syrofen.Framework.Support;
 using Syrofen.Support.Support;
 

@@ -1,5 +1,4 @@
 using System.Xml.Serialization;
-using Syrofen.Support.Extensions;
 using Syrofen.Support.Support;
 
 namespace WaterObjects.Net.EPSFireFlow.Domain
@@ -18,7 +17,7 @@ namespace WaterObjects.Net.EPSFireFlow.Domain
             // until the user sets a valid range or switches to user-defined flows.
             ModelFilename = string.Empty;
             ScenarioIDs = new HmIDCollection();
-            RangeType = (int)FireFlowRangeType.Manual;
+            RangeType = (int)FireFlowRangeType.Range;
             UserDefinedFlows = new FireFlowRangeElementManager();
             Minimum = 0;
             Increment = 0;

@@ -50,7 +50,7 @@ namespace WaterObjects.Net.EPSFireFlow.Domain
         public double TimeAtMinimumPressure{ get; set; }
         /// <summary>
         /// This is the node demand at the minimum-pressure time, the base demand added in
-        /// DemandPlusFlow mode.
+        /// AddToBaseline mode.
         /// </summary>
         public double DemandAtMinimumPressure { get; set; }
 

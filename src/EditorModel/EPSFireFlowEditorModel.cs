@@ -3,7 +3,6 @@ using System.Collections;
 using System.Collections.Generic;
 
 using Syrofen.Framework.Adapting;
-using Syrofen.Framework.Adapting.ModelEntryEditors;
 using Syrofen.Framework.Manager;
 using Syrofen.Framework.Support;
 using Syrofen.Support.Support;
@@ -11,7 +10,6 @@ using Syrofen.Support.Supplement;
 using Syrofen.Support.Units;
 using Syrofen.Support.NumericalMethods;
 
-using Syrofen.Domain.ModelingObjects;
 using Syrofen.Domain;
 using Syrofen.Framework.Application;
 
@@ -215,7 +213,7 @@ namespace WaterObjects.Net.EPSFireFlow.EditorModel
     {
       return ChoiceFieldDefinitionFactory.NewFactoryChoiceList(
         new FireFlowRangeType[] {
-          FireFlowRangeType.Standard,
+          FireFlowRangeType.Range,
           FireFlowRangeType.UserDefined
         });
     }
@@ -229,7 +227,7 @@ namespace WaterObjects.Net.EPSFireFlow.EditorModel
     {
       return ChoiceFieldDefinitionFactory.NewFactoryChoiceList(
         new FireFlowDemandType[] {
-          FireFlowDemandType.Additive,
+          FireFlowDemandType.AddToBaseline,
           FireFlowDemandType.ReplaceBaseline
         });
 

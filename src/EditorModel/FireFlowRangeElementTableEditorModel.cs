@@ -1,7 +1,6 @@
 using Syrofen.Framework.EditorModel;
 using Syrofen.Framework.Manager;
 using Syrofen.Framework.Adapting;
-using Syrofen.WaterGEMS.EPSFireFlow.EditorModel;
 using Syrofen.Framework.Application;
 using WaterObjects.Net.EPSFireFlow;
 using Syrofen.Support.Support;

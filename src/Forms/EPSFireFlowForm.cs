@@ -1,7 +1,6 @@
 using System;
 using System.Windows.Forms;
 
-using Syrofen.Drawing.Domain;
 using Syrofen.Framework.Adapting;
 using Syrofen.Framework.Application;
 using Syrofen.Framework.Support;
@@ -9,7 +8,6 @@ using Syrofen.Idaho.Application;
 using Syrofen.Support.Support;
 
 using WaterObjects.Net.EPSFireFlow.Application;
-using Syrofen.Framework.Plugin;
 using Syrofen.Framework.Windows.Forms.Application;
 using Syrofen.Framework.Windows.Forms.Forms;
 using Syrofen.Framework.Windows.Forms.Library;
