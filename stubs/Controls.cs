@@ -139,7 +139,7 @@ namespace Syrofen.Framework.Windows.Forms.Grid.Components
     /// <summary>A grid over a table editor model: a row an element, a column a column definition.</summary>
     public class FlexGridControl : UserControl
     {
-        readonly DataGridView m_grid = new DataGridView { Dock = DockStyle.Fill, AllowUserToAddRows = false, AllowUserToDeleteRows = false, AutoSizeColumnsMode = DataGridViewAutoSizeColumnsMode.Fill };
+        readonly DataGridView m_grid = new DataGridView { Dock = DockStyle.Fill, AllowUserToAddRows = false, AllowUserToDeleteRows = false, AutoSizeColumnsMode = DataGridViewAutoSizeColumnsMode.AllCells };
         SelectableDisconnectedObjectEditorModelBase m_tableModel;
 
         public FlexGridControl()
@@ -213,7 +213,7 @@ namespace Syrofen.Framework.Windows.Forms.Grid.Components
             m_grid.ReadOnly = !m_tableModel.AllowEdit;
             foreach (ColumnDefinition column in m_tableModel.ColumnDefinitions)
             {
-                m_grid.Columns.Add(new DataGridViewTextBoxColumn { HeaderText = column.FieldDefinition.Header, FillWeight = column.Width, SortMode = DataGridViewColumnSortMode.NotSortable });
+                m_grid.Columns.Add(new DataGridViewTextBoxColumn { HeaderText = column.FieldDefinition.Header, SortMode = DataGridViewColumnSortMode.NotSortable });
             }
             for (int row = 0; row < m_tableModel.Count && m_grid.Columns.Count > 0; row++)
             {

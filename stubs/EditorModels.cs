@@ -491,11 +491,9 @@ namespace Syrofen.Framework.EditorModel
         public ColumnDefinition(IFieldDefinition fieldDefinition, int width)
         {
             FieldDefinition = (FieldDefinitionBase)fieldDefinition;
-            Width = width;
         }
 
         internal FieldDefinitionBase FieldDefinition { get; private set; }
-        internal int Width { get; private set; }
     }
 
     public class ColumnDefinitionCollection : List<ColumnDefinition>
