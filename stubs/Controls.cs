@@ -215,10 +215,13 @@ namespace Syrofen.Framework.Windows.Forms.Grid.Components
             {
                 m_grid.Columns.Add(new DataGridViewTextBoxColumn { HeaderText = column.FieldDefinition.Header, SortMode = DataGridViewColumnSortMode.NotSortable });
             }
-            for (int row = 0; row < m_tableModel.Count && m_grid.Columns.Count > 0; row++)
+            DataGridViewRow[] rows = new DataGridViewRow[m_grid.Columns.Count == 0 ? 0 : m_tableModel.Count];
+            for (int row = 0; row < rows.Length; row++)
             {
-                m_grid.Rows.Add(Enumerable.Range(0, m_grid.Columns.Count).Select(column => (object)m_tableModel.CellText(row, column)).ToArray());
+                rows[row] = new DataGridViewRow();
+                rows[row].CreateCells(m_grid, Enumerable.Range(0, m_grid.Columns.Count).Select(column => (object)m_tableModel.CellText(row, column)).ToArray());
             }
+            m_grid.Rows.AddRange(rows);
         }
 
         public void DeleteSelectedItems()
