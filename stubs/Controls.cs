@@ -92,7 +92,7 @@ namespace Syrofen.Framework.Windows.Forms.Components
             m_combo.Items.Clear();
             if (choice != null)
             {
-                m_combo.DisplayMember = "Key";
+                m_combo.DisplayMember = choice.ChoiceDisplayMember;
                 foreach (DictionaryEntryEx item in choice.Choices(0))
                 {
                     m_combo.Items.Add(item);

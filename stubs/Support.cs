@@ -52,7 +52,7 @@ namespace Syrofen.Support.Support
         }
     }
 
-    /// <summary>Placeholder art: every icon is a blank 16×16 icon.</summary>
+    /// <summary>Placeholder art: every icon is a blank (white) 16×16 icon.</summary>
     public class GraphicResourceManager
     {
         static readonly GraphicResourceManager s_current = new GraphicResourceManager();
@@ -67,7 +67,9 @@ namespace Syrofen.Support.Support
             get
             {
                 using (Bitmap bitmap = new Bitmap(16, 16))
+                using (Graphics graphics = Graphics.FromImage(bitmap))
                 {
+                    graphics.Clear(Color.White);
                     return Icon.FromHandle(bitmap.GetHicon());
                 }
             }
