@@ -476,11 +476,15 @@ namespace WaterObjects.Net.EPSFireFlow.Application
                     {
                         FireFlowRangeElement tempRange = (FireFlowRangeElement)EPSFireFlowElement.UserDefinedFlows.Elements()[i];
 
+                        double demandedFlow = tempRange.Flow;
+                        if (EPSFireFlowElement.FireFlowDemandType == (int)FireFlowDemandType.AddToBaseline)
+                        {
+                            demandedFlow += demandAtMinPressure;
+                        }
+
                         double slope = 0;
                         double pressure = 0;
-                        // User-defined flows are looked up as entered; base demand is not added in
-                        // this branch.
-                        Interpolator.Linear(flows, pressures, tempRange.Flow, ref pressure, ref slope);
+                        Interpolator.Linear(flows, pressures, demandedFlow, ref pressure, ref slope);
 
                         if (pressure < 0.0)
                         {

@@ -162,11 +162,12 @@ namespace WaterObjects.Net.EPSFireFlow.EditorModel
     private IDomainApplicationModel DomainApplicationModel { get; set; }
   
     /// <summary>
-    /// Resets the range and selection set before rebuilding fields, so values from the previous
-    /// project never point at the wrong selection set.
+    /// Resets the scenarios, range and selection set before rebuilding fields, so values from the
+    /// previous project never point at the wrong scenarios or selection set.
     /// </summary>
     private void ProjectManager_ProjectOpened(object aobject, ProjectEventArgs apea)
     {
+      ((EPSFireFlowElement)Element).ScenarioIDs.Clear();
       ((EPSFireFlowElement)Element).SelectionSetID = 0;
       ((EPSFireFlowElement)Element).Minimum = 0.0;
       ((EPSFireFlowElement)Element).Increment = 0.0;

@@ -110,10 +110,12 @@ namespace WaterObjects.Net.EPSFireFlow.Tests
         public void OpeningAModelBuildsItsFieldsAndResetsTheInput()
         {
             Open();
+            m_parent.SetSelectedScenarioIDs(new[] { 7 });
             Element.SelectionSetID = 5;
             Element.Maximum = 1000;
             Element.RangeType = (int)FireFlowRangeType.UserDefined;
             Open();
+            Assert.Empty(Element.ScenarioIDs);
 
             ChoiceFieldDefinition selectionSets = (ChoiceFieldDefinition)m_parent.EPSFireFlowEditorModel.BindingFieldDefinitionNamed("SelectionSetID");
             Assert.Equal(new[] { "<None>", "Hydrants", "Pipes" }, selectionSets.Choices(0).Cast<Syrofen.Support.Supplement.DictionaryEntryEx>().Select(c => c.Key));
@@ -185,10 +187,11 @@ namespace WaterObjects.Net.EPSFireFlow.Tests
             Element.UserDefinedFlows.Add(500.0);
             Element.UserDefinedFlows.Add(1500.0);
             m_parent.CalculateEPSFireFlow();
-            // The flows span 1000 gpm, so the curve runs from 0 to 2000 gpm in steps of 200.
+            // The flows span 1000 gpm, so the curve runs from 0 to 2000 gpm in steps of 200; with
+            // the default demand type they are read over the base demand of 200, at 700 and 1700.
             EPSFireFlowResultsElement junction = Results().GetEPSFireFlowResultsElement(0);
-            Assert.Equal((Pressure(400) + Pressure(600)) / 2, junction.PressureVsFlows[0].Value, 9);
-            Assert.Equal((Pressure(1400) + Pressure(1600)) / 2, junction.PressureVsFlows[1].Value, 9);
+            Assert.Equal((Pressure(600) + Pressure(800)) / 2, junction.PressureVsFlows[0].Value, 9);
+            Assert.Equal((Pressure(1600) + Pressure(1800)) / 2, junction.PressureVsFlows[1].Value, 9);
         }
 
         [Fact]
