@@ -427,6 +427,10 @@ namespace WaterObjects.Net.EPSFireFlow.Application
 
                 EPSFireFlowResultsElement result = (EPSFireFlowResultsElement)EPSFireFlowResultsElementManager.Add(scenarioID, fireFlowNodeID, timeAtMinPressureInSeconds, demandAtMinPressure, intervals);
                 NumericFormatter flowFormatter = CurrentNumericPresentationManager[NumericFormatterLibrary.GetNumericFormatterName(StandardNumericFormatters.Design)];
+                // In AddToBaseline mode the curve is read at flow plus base demand, but the row
+                // stores the bare flow. For example, a flow of 1000 with a base demand of 50
+                // stores 1000 with the pressure found at 1050.
+                double addedDemand = EPSFireFlowElement.FireFlowDemandType == (int)FireFlowDemandType.AddToBaseline ? demandAtMinPressure : 0.0;
                 if (EPSFireFlowElement.RangeType == (int)FireFlowRangeType.Range)
                 {
                     double flow = EPSFireFlowElement.Minimum;
@@ -442,14 +446,7 @@ namespace WaterObjects.Net.EPSFireFlow.Application
 
                     for (int i = 0; i < rows; i++)
                     {
-                        double demandedFlow = flow;
-                        // In AddToBaseline mode the curve is read at flow plus base demand, but
-                        // the row stores the bare flow. For example, a flow of 1000 with a base
-                        // demand of 50 stores 1000 with the pressure found at 1050.
-                        if (EPSFireFlowElement.FireFlowDemandType == (int)FireFlowDemandType.AddToBaseline)
-                        {
-                            demandedFlow += demandAtMinPressure;
-                        }
+                        double demandedFlow = flow + addedDemand;
 
                         double slope = 0;
                         double pressure = 0;
@@ -476,15 +473,9 @@ namespace WaterObjects.Net.EPSFireFlow.Application
                     {
                         FireFlowRangeElement tempRange = (FireFlowRangeElement)EPSFireFlowElement.UserDefinedFlows.Elements()[i];
 
-                        double demandedFlow = tempRange.Flow;
-                        if (EPSFireFlowElement.FireFlowDemandType == (int)FireFlowDemandType.AddToBaseline)
-                        {
-                            demandedFlow += demandAtMinPressure;
-                        }
-
                         double slope = 0;
                         double pressure = 0;
-                        Interpolator.Linear(flows, pressures, demandedFlow, ref pressure, ref slope);
+                        Interpolator.Linear(flows, pressures, tempRange.Flow + addedDemand, ref pressure, ref slope);
 
                         if (pressure < 0.0)
                         {
