@@ -605,9 +605,8 @@ namespace WaterObjects.Net.EPSFireFlow.Application
                 string minString = TextManager.Current["ValueWithUnits", flowFormatter.StringFromDoubleUnit(EPSFireFlowElement.Minimum, Unit.GPM), flowFormatter.DisplayUnit.Label];
                 string incString = TextManager.Current["ValueWithUnits", flowFormatter.StringFromDoubleUnit(EPSFireFlowElement.Increment, Unit.GPM), flowFormatter.DisplayUnit.Label];
                 string maxString = TextManager.Current["ValueWithUnits", flowFormatter.StringFromDoubleUnit(EPSFireFlowElement.Maximum, Unit.GPM), flowFormatter.DisplayUnit.Label];
-                // Negative minimum, minimum above maximum, maximum equal to minimum and zero
-                // increment are each rejected with their own message. A negative increment passes
-                // these checks.
+                // Negative minimum, minimum above maximum, maximum equal to minimum and a zero or
+                // negative increment are each rejected with their own message.
                 if (EPSFireFlowElement.Minimum < 0 || EPSFireFlowElement.Minimum > EPSFireFlowElement.Maximum)
                 {
                     MessageBoxLibrary.ShowWarning(owner, TextManager.Current["EPSFF_Validation_MinimumInvalid", minString, flowUnitString, maxString], Label);
@@ -618,7 +617,7 @@ namespace WaterObjects.Net.EPSFireFlow.Application
                     MessageBoxLibrary.ShowWarning(owner, TextManager.Current["EPSFF_Validation_MaximumInvalid", maxString, minString], Label);
                     return false;
                 }
-                if (EPSFireFlowElement.Increment == 0.0)
+                if (EPSFireFlowElement.Increment <= 0.0)
                 {
                     MessageBoxLibrary.ShowWarning(owner, TextManager.Current["EPSFF_Validation_IncrementInvalid", incString, flowUnitString], Label);
                     return false;
@@ -628,8 +627,9 @@ namespace WaterObjects.Net.EPSFireFlow.Application
                 float increment = Convert.ToSingle(flowFormatter.DisplayUnit.ConvertFrom(EPSFireFlowElement.Increment, Unit.GPM));
                 float maximum = Convert.ToSingle(flowFormatter.DisplayUnit.ConvertFrom(EPSFireFlowElement.Maximum, Unit.GPM));
 
-                // Check if range is divided equally.
-                if ((maximum - minimum) % increment > 0.0)
+                // Check if range is divided equally, allowing for the float rounding of the
+                // converted values (6.3 to 63 L/s by 6.3 leaves a remainder just under 6.3).
+                if (Math.Abs(Math.IEEERemainder(maximum - minimum, increment)) > increment * 1e-4)
                 {
                     MessageBoxLibrary.ShowWarning(owner, TextManager.Current["EPSFF_Validation_IncrementNotEquallyDivided", incString, minString, maxString], Label);
                     return false;

@@ -266,19 +266,19 @@ namespace WaterObjects.Net.EPSFireFlow.Forms
 		}
 
 		void buttonBrowse_Click(object sender, EventArgs e) {
-			OpenFileDialog openFileDialog = NewOpenFileDialog();
+			using(OpenFileDialog openFileDialog = NewOpenFileDialog()) {
+				if(openFileDialog.ShowDialog(this) == DialogResult.OK) {
+					// The current project is marked clean before it is closed for the new file.
+					if (ParentFormModel.CurrentProject != null)
+					{
+						ParentFormModel.CurrentProject.MakeClean();
+					}
 
-			if(openFileDialog.ShowDialog(this) == DialogResult.OK) {
-				// The current project is marked clean before it is closed for the new file.
-				if (ParentFormModel.CurrentProject != null)
-				{
-					ParentFormModel.CurrentProject.MakeClean();
-				}
-
-				// Short-circuit evaluation means no open is tried if closing the current file
-				// fails. The filename box changes only when both steps succeed.
-				if(CloseCurrentFile() && OpenFile(openFileDialog.FileName)) {
-					textBoxFilename.Text = ParentFormModel.CurrentProject.FullPath;
+					// Short-circuit evaluation means no open is tried if closing the current file
+					// fails. The filename box changes only when both steps succeed.
+					if(CloseCurrentFile() && OpenFile(openFileDialog.FileName)) {
+						textBoxFilename.Text = ParentFormModel.CurrentProject.FullPath;
+					}
 				}
 			}
 		}
@@ -313,12 +313,13 @@ namespace WaterObjects.Net.EPSFireFlow.Forms
 		void fieldDefinitionControlSelectionSets_ComboSelectionCommitted (object sender, ComboSelectionCommittedEventArgs e) {
 			int selectionId = (int) e.Value;
 
-			// The node count label is recomputed for each committed selection set, and any
-			// previous results are dropped.
+			// The node count label is recomputed for each committed selection set, any
+			// previous results are dropped and Results is disabled.
 			int nodeCount = EPSFireFlowParentFormModel.GetFireFlowNodeCount (selectionId);
 			labelNodeCount.Text = TextManager.Current["NodeCount", nodeCount.ToString()];
 
 			EPSFireFlowParentFormModel.ClearResults();
+			toolStripButtonResults.Enabled = false;
 		}
 
 		void buttonScenarios_Click (object sender, EventArgs e) {

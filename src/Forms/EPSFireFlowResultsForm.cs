@@ -99,21 +99,23 @@ namespace WaterObjects.Net.EPSFireFlow.Forms
 
 		private void toolStripButtonExport_Click( object sender, EventArgs e )
 		{
-			System.Windows.Forms.SaveFileDialog saveFileDialog = new System.Windows.Forms.SaveFileDialog();
-			saveFileDialog.AddExtension = true;
-			saveFileDialog.DefaultExt = "csv";
-			saveFileDialog.Filter = Syrofen.Support.Support.TextManager.Current[ "CSVFilter" ] + "|*.csv";
-			saveFileDialog.OverwritePrompt = true;
-			saveFileDialog.ShowHelp = false;
-			saveFileDialog.Title = Syrofen.Support.Support.TextManager.Current[ "SaveCSVTitle" ];
-			// Nothing is exported when the dialog is cancelled; an existing file is replaced only
-			// after the overwrite prompt.
-			if ( saveFileDialog.ShowDialog( this ) == System.Windows.Forms.DialogResult.OK )
+			using ( System.Windows.Forms.SaveFileDialog saveFileDialog = new System.Windows.Forms.SaveFileDialog() )
 			{
-				FileExportFromFlextableTool fileExportFromFlextableTool = new FileExportFromFlextableTool( EPSFireFlowResultsFormModel.NewFlexTableFormModel() );
-				// The comma delimiter matches the .csv extension set on the dialog; the progress
-				// form is owned by this form.
-				fileExportFromFlextableTool.ExportToFile( flexGridControlResults.TableModel, saveFileDialog.FileName, new Syrofen.Framework.Windows.Forms.Forms.ProgressIndicatorForm( true, this ), "," );
+				saveFileDialog.AddExtension = true;
+				saveFileDialog.DefaultExt = "csv";
+				saveFileDialog.Filter = Syrofen.Support.Support.TextManager.Current[ "CSVFilter" ] + "|*.csv";
+				saveFileDialog.OverwritePrompt = true;
+				saveFileDialog.ShowHelp = false;
+				saveFileDialog.Title = Syrofen.Support.Support.TextManager.Current[ "SaveCSVTitle" ];
+				// Nothing is exported when the dialog is cancelled; an existing file is replaced only
+				// after the overwrite prompt.
+				if ( saveFileDialog.ShowDialog( this ) == System.Windows.Forms.DialogResult.OK )
+				{
+					FileExportFromFlextableTool fileExportFromFlextableTool = new FileExportFromFlextableTool( EPSFireFlowResultsFormModel.NewFlexTableFormModel() );
+					// The comma delimiter matches the .csv extension set on the dialog; the progress
+					// form is owned by this form.
+					fileExportFromFlextableTool.ExportToFile( flexGridControlResults.TableModel, saveFileDialog.FileName, new Syrofen.Framework.Windows.Forms.Forms.ProgressIndicatorForm( true, this ), "," );
+				}
 			}
 		}
 		#endregion
